@@ -1,0 +1,36 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Plays typed commands through the example host, as a player would, and reads the scene and what it printed.</summary>
+public abstract class Play
+{
+	protected string printed;
+
+	protected void Run(params string[] commands)
+	{
+		var output = new StringWriter();
+		Console.SetOut(output);
+		Host.Start();
+		foreach (var command in commands) Host.Do(command);
+		printed = output.ToString();
+	}
+
+	protected void Then(params string[] commands)
+	{
+		var output = new StringWriter();
+		Console.SetOut(output);
+		foreach (var command in commands) Host.Do(command);
+		printed = output.ToString();
+	}
+
+	protected static GameObject Find(string name) => Engine.objects.First(o => o.name == name);
+	protected static bool Shown(string name) => Find(name).activeInHierarchy;
+	protected static bool AudioOn(string name) => Find(name).GetComponent<AudioSource>().enabled;
+	protected static int Stored(string key) => PlayerPrefs.GetInt(key);
+	protected int Count(string line) => printed.Split('\n').Count(l => l.TrimEnd() == line);
+}
