@@ -28,6 +28,13 @@ public abstract class Play
 		printed = output.ToString();
 	}
 
+	/// <summary>From the menu's mode panel, a level of "house" or "hospital" unlocked, chosen, and 3 seconds later open.</summary>
+	protected void Open(string mode, int level)
+	{
+		Run("set " + (mode == "house" ? "UnlockLevels " : "UnlockLevels2 ") + level, "call onPlay", "call " + mode, "call OnLevelSelect " + level);
+		Then("wait 3");
+	}
+
 	protected static GameObject Find(string name) => Engine.objects.First(o => o.name == name);
 	protected static bool Shown(string name) => Find(name).activeInHierarchy;
 	protected static bool AudioOn(string name) => Find(name).GetComponent<AudioSource>().enabled;
