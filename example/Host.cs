@@ -22,6 +22,8 @@ public static class Host
 		Engine.scenes["MainMenu"] = MainMenuScene;
 		Engine.scenes["LevelSelection"] = () => Selection(Make("LevelSelection").AddComponent<LevelSelection>(), 10);
 		Engine.scenes["GamePlay"] = () => GamePlay(false);
+		Engine.scenes["LevelSelection 1"] = () => Selection(Make("LevelSelection2").AddComponent<LevelSelection2>(), 5);
+		Engine.scenes["GamePlayHospital"] = () => GamePlay(true);
 	}
 
 	public static void Do(string line)

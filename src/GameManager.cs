@@ -319,6 +319,7 @@ public class GameManager : MonoBehaviour
 		}
 		if (uservalue2 == 5)
 		{
+			Objective.SetActive(true);
 			keycount.transform.GetChild(5).gameObject.SetActive(true);
 
 			Time.timeScale = 0;
@@ -404,7 +405,7 @@ public class GameManager : MonoBehaviour
 		PlayerPrefs.SetInt("LevelNo2", temp2 + 1);
 
 
-		if (temp2 < 10)
+		if (temp2 < 5)
 		{
 			SceneManager.LoadScene("GamePlayHospital");
 		}

@@ -78,6 +78,7 @@ public class LevelSelection : MonoBehaviour {
   
 			Loading.SetActive(true);
 			PlayerPrefs.SetInt("LevelNo", lastno);
+			PlayerPrefs.SetInt("LevelNo2", 0);
 			AdsScript.RemoveTopRightBanner();
 			AdsScript.ShowBackint();
 			Invoke("Delay", 3);

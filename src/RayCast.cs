@@ -212,6 +212,7 @@ public class RayCast : MonoBehaviour
     }
     void completedoor()
     {
+        completeDoorCheck = true;
         GameObject.FindGameObjectWithTag("finaldoor").GetComponent<Animation>().Play("R1_Left");
         GameObject.FindGameObjectWithTag("f").GetComponent<Animation>().Play("R1_Right");
         GameObject.FindGameObjectWithTag("dooraudio").GetComponent<AudioSource>().enabled = true;

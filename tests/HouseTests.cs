@@ -10,7 +10,7 @@ public class HouseTests : Play
 	[Fact]
 	public void LevelSelectionOpensTheUnlockedLevels()
 	{
-		Run("call onPlay", "call house", "call OnLevelSelect 2");
+		Run("set LevelNo2 1", "call onPlay", "call house", "call OnLevelSelect 2");
 		Assert.Equal(1, Stored("UnlockLevels"));
 		Assert.False(Shown("lock1"));
 		Assert.True(Shown("lock2"));
@@ -20,6 +20,7 @@ public class HouseTests : Play
 		Then("call OnLevelSelect 1", "wait 2.8");
 		Assert.True(Shown("Loading"));
 		Assert.Equal(1, Stored("LevelNo"));
+		Assert.Equal(0, Stored("LevelNo2"));
 		Assert.Equal(1, Count("Ad: show BackInterstitial"));
 		Assert.Equal("LevelSelection", Engine.scene);
 		Then("wait 0.2");
