@@ -57,12 +57,11 @@ namespace UnityEngine
 		/// <summary>Awake for each script whose object has become active, then Start for each enabled one not started.</summary>
 		static void Wake()
 		{
-			for (var waking = Scripts().Where(s => !s.awoken).ToList(); waking.Count > 0; waking = Scripts().Where(s => !s.awoken).ToList())
-				foreach (var s in waking)
-				{
-					s.awoken = true;
-					Send(s, "Awake");
-				}
+			while (Scripts().FirstOrDefault(s => !s.awoken) is MonoBehaviour waking)
+			{
+				waking.awoken = true;
+				Send(waking, "Awake");
+			}
 			foreach (var s in Scripts().Where(s => s.enabled && !s.started))
 			{
 				s.started = true;
