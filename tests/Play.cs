@@ -13,11 +13,8 @@ public abstract class Play
 
 	protected void Run(params string[] commands)
 	{
-		var output = new StringWriter();
-		Console.SetOut(output);
 		Host.Start();
-		foreach (var command in commands) Host.Do(command);
-		printed = output.ToString();
+		Then(commands);
 	}
 
 	protected void Then(params string[] commands)
