@@ -3,8 +3,8 @@ using UnityEngine.UI;
 using UnityEngine.Advertisements;
 
 /// <summary>
-/// Each frame a ray is cast from this object along its forward axis, and HandClick acts on the last
-/// thing that ray hit.
+/// Each frame a ray is cast from this object along its forward axis, and HandClick acts on what the
+/// latest ray hit, if anything.
 /// </summary>
 public class RayCast : MonoBehaviour
 {
@@ -125,6 +125,7 @@ public class RayCast : MonoBehaviour
     }
     public void HandClick()
     {
+        if (hit.transform == null) return;
         if (hit.transform.tag == "CompleteDoor" && completeDoorCheck==false)
         {
             crossair.color = Color.white;
@@ -158,6 +159,7 @@ public class RayCast : MonoBehaviour
 
             // Invoke looks the method up by name, so renaming musicoff would stop the sound from
             // being switched off, with no compile error.
+            CancelInvoke("musicoff");
             Invoke("musicoff", 5f);
 
         }
@@ -167,6 +169,7 @@ public class RayCast : MonoBehaviour
             GameObject.FindGameObjectWithTag("d1").GetComponent<Animation>().Play("R1_Right");
             GameObject.FindGameObjectWithTag("dooraudio").GetComponent<AudioSource>().enabled = true;
 
+            CancelInvoke("musicoff");
             Invoke("musicoff", 5f);
         }
         if (hit.transform.tag == "simpledoor2")
@@ -175,6 +178,7 @@ public class RayCast : MonoBehaviour
             GameObject.FindGameObjectWithTag("d2").GetComponent<Animation>().Play("R1_Right");
             GameObject.FindGameObjectWithTag("dooraudio").GetComponent<AudioSource>().enabled = true;
 
+            CancelInvoke("musicoff");
             Invoke("musicoff", 5f);
 
         }
@@ -184,6 +188,7 @@ public class RayCast : MonoBehaviour
             GameObject.FindGameObjectWithTag("d3").GetComponent<Animation>().Play("R1_Right");
             GameObject.FindGameObjectWithTag("dooraudio").GetComponent<AudioSource>().enabled = true;
 
+            CancelInvoke("musicoff");
             Invoke("musicoff", 5f);
 
         }
@@ -193,6 +198,7 @@ public class RayCast : MonoBehaviour
             GameObject.FindGameObjectWithTag("d4").GetComponent<Animation>().Play("R1_Right");
             GameObject.FindGameObjectWithTag("dooraudio").GetComponent<AudioSource>().enabled = true;
 
+            CancelInvoke("musicoff");
             Invoke("musicoff", 5f);
 
         }
@@ -216,6 +222,7 @@ public class RayCast : MonoBehaviour
         GameObject.FindGameObjectWithTag("finaldoor").GetComponent<Animation>().Play("R1_Left");
         GameObject.FindGameObjectWithTag("f").GetComponent<Animation>().Play("R1_Right");
         GameObject.FindGameObjectWithTag("dooraudio").GetComponent<AudioSource>().enabled = true;
+        CancelInvoke("musicoff");
         // After 5 seconds hospitalcomplete silences the door audio and may finish the level.
         Invoke("hospitalcomplete", 5f);
     }

@@ -101,6 +101,9 @@ public class HouseTests : Play
 		Assert.Equal("1", Find("keyscount").GetComponent<Text>().text);
 		Assert.Equal("white", Crosshair());
 		Assert.False(Shown("Hand"));
+		Then("aim Complete", "aim Key", "call HandClick");
+		Assert.True(Shown("Hand"));
+		Assert.DoesNotContain("Exception", printed);
 
 		Then("call _ObjectiveOK", "aim simpledoor", "call HandClick");
 		Assert.Equal("R1_Left", Find("simpledoor").GetComponent<Animation>().played);
