@@ -26,9 +26,7 @@ public class RayCast : MonoBehaviour
 
     public GameObject Hand;
 
-    int value;
     int uservalue;
-    int value2;
     int uservalue2;
     /// <summary>
     /// Objects farther than 10 world units from this object are not detected.
@@ -41,10 +39,8 @@ public class RayCast : MonoBehaviour
         // PlayerPrefs.GetInt returns 0 for a missing key, and 0 matches no branch in Complete or
         // hospitalcomplete.
         uservalue = PlayerPrefs.GetInt("LevelNo");
-        value = PlayerPrefs.GetInt("LevelNo");
 
         uservalue2 = PlayerPrefs.GetInt("LevelNo2");
-        value2 = PlayerPrefs.GetInt("LevelNo2");
 
         completeDoorCheck = false;
         keycount = 0;
