@@ -29,8 +29,8 @@ public class GameManager : MonoBehaviour
 	public GameObject Level_Complete_Dialogbox;
 	public GameObject Level_Fail;
 	public GameObject[] Level_start_point;
-	int uservalue;
-	int uservalue2;
+	int levelNo;
+	int levelNo2;
 	/// <summary>
 	/// Falls back to any GameManager already in the scene, or creates an empty one, so callers
 	/// never get null. A created one has none of the Inspector references.
@@ -90,10 +90,10 @@ public class GameManager : MonoBehaviour
 		}
 		QualitySettings.SetQualityLevel(quality);
 
-		 uservalue = PlayerPrefs.GetInt("LevelNo");
+		 levelNo = PlayerPrefs.GetInt("LevelNo");
 
-		uservalue2 = PlayerPrefs.GetInt("LevelNo2");
-        Debug.Log(uservalue);
+		levelNo2 = PlayerPrefs.GetInt("LevelNo2");
+        Debug.Log(levelNo);
 
 
 
@@ -155,7 +155,7 @@ public class GameManager : MonoBehaviour
 	public void levelsActive()
 	{
 
-		if (uservalue == 1)
+		if (levelNo == 1)
 		{
 			Objective.SetActive(true);
             Objective.transform.GetChild(0).gameObject.SetActive(true);
@@ -165,7 +165,7 @@ public class GameManager : MonoBehaviour
 			Player.SetActive(true);
 
 		}
-		if (uservalue == 2)
+		if (levelNo == 2)
 		{
 			Objective.SetActive(true);
 			Objective.transform.GetChild(1).gameObject.SetActive(true);
@@ -175,7 +175,7 @@ public class GameManager : MonoBehaviour
 			Player.SetActive(true);
 
 		}
-		if (uservalue == 3)
+		if (levelNo == 3)
 		{
             
             Objective.SetActive(true);
@@ -187,7 +187,7 @@ public class GameManager : MonoBehaviour
 
 
 		}
-		if (uservalue == 4)
+		if (levelNo == 4)
 		{
 			Objective.SetActive(true);
 			Objective.transform.GetChild(3).gameObject.SetActive(true);
@@ -198,7 +198,7 @@ public class GameManager : MonoBehaviour
 
 
 		}
-		if (uservalue == 5)
+		if (levelNo == 5)
 		{
             
             Objective.SetActive(true);
@@ -210,7 +210,7 @@ public class GameManager : MonoBehaviour
 
 
 		}
-		if (uservalue == 6)
+		if (levelNo == 6)
 		{
             
             Objective.SetActive(true);
@@ -222,7 +222,7 @@ public class GameManager : MonoBehaviour
 
 
 		}
-		if (uservalue == 7)
+		if (levelNo == 7)
 		{
           
             Objective.SetActive(true);
@@ -234,7 +234,7 @@ public class GameManager : MonoBehaviour
 
 
 		}
-		if (uservalue == 8)
+		if (levelNo == 8)
 		{
             
             Objective.SetActive(true);
@@ -249,7 +249,7 @@ public class GameManager : MonoBehaviour
 
 
 
-		if (uservalue == 9)
+		if (levelNo == 9)
 		{
             
             Objective.SetActive(true);
@@ -262,7 +262,7 @@ public class GameManager : MonoBehaviour
 
 		}
 
-		if (uservalue == 10)
+		if (levelNo == 10)
 		{
 			Objective.SetActive(true);
 			Objective.transform.GetChild(9).gameObject.SetActive(true);
@@ -283,7 +283,7 @@ public class GameManager : MonoBehaviour
 	/// </summary>
 	public void levelsActive2()
 	{
-		if (uservalue2 == 1)
+		if (levelNo2 == 1)
 		{
 			Objective.SetActive(true);
 			Time.timeScale = 0;
@@ -291,7 +291,7 @@ public class GameManager : MonoBehaviour
 			Player.SetActive(true);
 
 		}
-		if (uservalue2 == 2)
+		if (levelNo2 == 2)
 		{
 			Objective.SetActive(true);
 			Time.timeScale = 0;
@@ -299,7 +299,7 @@ public class GameManager : MonoBehaviour
 			Player.SetActive(true);
 
 		}
-		if (uservalue2 == 3)
+		if (levelNo2 == 3)
 		{
 			Objective.SetActive(true);
 			Time.timeScale = 0;
@@ -308,7 +308,7 @@ public class GameManager : MonoBehaviour
 
 
 		}
-		if (uservalue2 == 4)
+		if (levelNo2 == 4)
 		{
 			Objective.SetActive(true);
 			Time.timeScale = 0;
@@ -317,7 +317,7 @@ public class GameManager : MonoBehaviour
 
 
 		}
-		if (uservalue2 == 5)
+		if (levelNo2 == 5)
 		{
 			Objective.SetActive(true);
 			keycount.transform.GetChild(5).gameObject.SetActive(true);
@@ -426,9 +426,9 @@ public class GameManager : MonoBehaviour
         // Unlock progress only grows. With UnlockLevels at 5, winning level 3 changes nothing and
         // winning level 5 stores 6.
         int values = PlayerPrefs.GetInt("UnlockLevels");
-        if (values < uservalue + 1)
+        if (values < levelNo + 1)
         {
-            PlayerPrefs.SetInt("UnlockLevels",uservalue + 1);
+            PlayerPrefs.SetInt("UnlockLevels",levelNo + 1);
         }
 
 		Time.timeScale = 0;
@@ -443,9 +443,9 @@ public class GameManager : MonoBehaviour
 
 
 		int values = PlayerPrefs.GetInt("UnlockLevels2");
-		if (values < uservalue2 + 1)
+		if (values < levelNo2 + 1)
 		{
-			PlayerPrefs.SetInt("UnlockLevels2", uservalue2 + 1);
+			PlayerPrefs.SetInt("UnlockLevels2", levelNo2 + 1);
 		}
 
 		Time.timeScale = 0;

@@ -26,8 +26,8 @@ public class RayCast : MonoBehaviour
 
     public GameObject Hand;
 
-    int uservalue;
-    int uservalue2;
+    int levelNo;
+    int levelNo2;
     /// <summary>
     /// Objects farther than 10 world units from this object are not detected.
     /// </summary>
@@ -38,9 +38,9 @@ public class RayCast : MonoBehaviour
 
         // PlayerPrefs.GetInt returns 0 for a missing key, and 0 matches no branch in Complete or
         // hospitalcomplete.
-        uservalue = PlayerPrefs.GetInt("LevelNo");
+        levelNo = PlayerPrefs.GetInt("LevelNo");
 
-        uservalue2 = PlayerPrefs.GetInt("LevelNo2");
+        levelNo2 = PlayerPrefs.GetInt("LevelNo2");
 
         completeDoorCheck = false;
         keycount = 0;
@@ -231,26 +231,26 @@ public class RayCast : MonoBehaviour
         Debug.Log("off music");
         GameObject.FindGameObjectWithTag("dooraudio").GetComponent<AudioSource>().enabled = false;
         // Any value from 1 to 5 gives the same call. Other values only silence the audio.
-        if (uservalue2 == 1)
+        if (levelNo2 == 1)
         {
             GameManager.instance.onComplete2();
         }
-        if (uservalue2 == 2)
-        {
-            GameManager.instance.onComplete2();
-
-        }
-        if (uservalue2 == 3)
+        if (levelNo2 == 2)
         {
             GameManager.instance.onComplete2();
 
         }
-        if (uservalue2 == 4)
+        if (levelNo2 == 3)
         {
             GameManager.instance.onComplete2();
 
         }
-        if (uservalue2 == 5)
+        if (levelNo2 == 4)
+        {
+            GameManager.instance.onComplete2();
+
+        }
+        if (levelNo2 == 5)
         {
             GameManager.instance.onComplete2();
 
@@ -261,52 +261,52 @@ public class RayCast : MonoBehaviour
         
         // The count must equal the level number exactly. For example, level 3 finishes with 3
         // keys, but not with 2 or 4.
-        if (uservalue == 1 && keycount == 1)
+        if (levelNo == 1 && keycount == 1)
         {
             GameManager.instance.onComplete();
             
         }
-        if (uservalue == 2 && keycount == 2)
+        if (levelNo == 2 && keycount == 2)
         {
             GameManager.instance.onComplete();
 
         }
-        if (uservalue == 3 && keycount == 3)
+        if (levelNo == 3 && keycount == 3)
         {
             GameManager.instance.onComplete();
 
         }
-        if (uservalue == 4 && keycount == 4)
+        if (levelNo == 4 && keycount == 4)
         {
             GameManager.instance.onComplete();
 
         }
-        if (uservalue == 5 && keycount == 5)
+        if (levelNo == 5 && keycount == 5)
         {
             GameManager.instance.onComplete();
 
         }
-        if (uservalue == 6 && keycount == 6)
+        if (levelNo == 6 && keycount == 6)
         {
             GameManager.instance.onComplete();
 
         }
-        if (uservalue == 7 && keycount == 7)
+        if (levelNo == 7 && keycount == 7)
         {
             GameManager.instance.onComplete();
 
         }
-        if (uservalue == 8 && keycount == 8)
+        if (levelNo == 8 && keycount == 8)
         {
             GameManager.instance.onComplete();
 
         }
-        if (uservalue == 9 && keycount == 9)
+        if (levelNo == 9 && keycount == 9)
         {
             GameManager.instance.onComplete();
 
         }
-        if (uservalue == 10 && keycount == 10)
+        if (levelNo == 10 && keycount == 10)
         {
             GameManager.instance.onComplete();
 
