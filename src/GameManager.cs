@@ -64,7 +64,7 @@ public class GameManager : MonoBehaviour
     public GameObject controlls;
 
 	public GameObject keycount;
-	int soundss;
+	int sound;
 	public GameObject[] audiosource;
 	void Awake()
 	{
@@ -74,9 +74,9 @@ public class GameManager : MonoBehaviour
 		
 		// A missing key reads as 0, so sound stays off until the menu stores 1. Any other value
 		// leaves both sources as they are.
-		soundss = PlayerPrefs.GetInt("Sound");
-		if (soundss == 0) { audiosource[0].GetComponent < AudioSource>().enabled = false; audiosource[1].GetComponent<AudioSource>().enabled = false;}
-		if (soundss == 1) { audiosource[0].GetComponent < AudioSource>().enabled = true; audiosource[1].GetComponent<AudioSource>().enabled = true;}
+		sound = PlayerPrefs.GetInt("Sound");
+		if (sound == 0) { audiosource[0].GetComponent < AudioSource>().enabled = false; audiosource[1].GetComponent<AudioSource>().enabled = false;}
+		if (sound == 1) { audiosource[0].GetComponent < AudioSource>().enabled = true; audiosource[1].GetComponent<AudioSource>().enabled = true;}
 		quality = (PlayerPrefs.GetInt("qualitylvl"));
 		// The first instance keeps the static; any later one destroys its own object.
 		if (_Obj == null)

@@ -13,16 +13,16 @@ public class MainMenu : MonoBehaviour {
 	public GameObject Mains;
 	public GameObject modes;
 	public GameObject PrivacyDialogue;
-	int sounds;
+	int sound;
 	// Use this for initialization
 	void Start () 
 	{
 		Time.timeScale = 1;
 		// A missing key reads as 0, so sound starts off with the off icon until the player agrees
 		// or turns it on.
-		sounds = PlayerPrefs.GetInt("Sound");
-		if (sounds == 0) { audiosource.GetComponent<AudioSource>().enabled = false; on.SetActive(false); off.SetActive(true); }
-		if (sounds == 1) { audiosource.GetComponent<AudioSource>().enabled = true; off.SetActive(false); on.SetActive(true); }
+		sound = PlayerPrefs.GetInt("Sound");
+		if (sound == 0) { audiosource.GetComponent<AudioSource>().enabled = false; on.SetActive(false); off.SetActive(true); }
+		if (sound == 1) { audiosource.GetComponent<AudioSource>().enabled = true; off.SetActive(false); on.SetActive(true); }
 
 		
 		quality = (PlayerPrefs.GetInt("qualitylvl"));
@@ -30,12 +30,12 @@ public class MainMenu : MonoBehaviour {
 		setqualityvalues();
 		// 0 means consent not yet given, so the dialog shows on each start until AgreeButton
 		// stores 1.
-		int a = PlayerPrefs.GetInt("PrivacyCheck");
-		if (a==0)
+		int privacyCheck = PlayerPrefs.GetInt("PrivacyCheck");
+		if (privacyCheck==0)
 		{
 			PrivacyDialogue.SetActive(true);
 		}
-		if (a == 1)
+		if (privacyCheck == 1)
 		{
 			PrivacyDialogue.SetActive(false);
 		}
