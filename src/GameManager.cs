@@ -382,12 +382,12 @@ public class GameManager : MonoBehaviour
 	{
 
       
-         int temp2 = PlayerPrefs.GetInt("LevelNo");
+         int storedLevelNo = PlayerPrefs.GetInt("LevelNo");
 
-        PlayerPrefs.SetInt("LevelNo", temp2 + 1);
+        PlayerPrefs.SetInt("LevelNo", storedLevelNo + 1);
        
        
-            if (temp2 <  10)
+            if (storedLevelNo <  10)
             {
                 SceneManager.LoadScene("GamePlay");
             }
@@ -400,12 +400,12 @@ public class GameManager : MonoBehaviour
 	}
 	public void Next2()
 	{
-		int temp2 = PlayerPrefs.GetInt("LevelNo2");
+		int storedLevelNo2 = PlayerPrefs.GetInt("LevelNo2");
 
-		PlayerPrefs.SetInt("LevelNo2", temp2 + 1);
+		PlayerPrefs.SetInt("LevelNo2", storedLevelNo2 + 1);
 
 
-		if (temp2 < 5)
+		if (storedLevelNo2 < 5)
 		{
 			SceneManager.LoadScene("GamePlayHospital");
 		}
@@ -425,8 +425,8 @@ public class GameManager : MonoBehaviour
 
         // Unlock progress only grows. With UnlockLevels at 5, winning level 3 changes nothing and
         // winning level 5 stores 6.
-        int values = PlayerPrefs.GetInt("UnlockLevels");
-        if (values < levelNo + 1)
+        int unlocked = PlayerPrefs.GetInt("UnlockLevels");
+        if (unlocked < levelNo + 1)
         {
             PlayerPrefs.SetInt("UnlockLevels",levelNo + 1);
         }
@@ -442,8 +442,8 @@ public class GameManager : MonoBehaviour
 	{
 
 
-		int values = PlayerPrefs.GetInt("UnlockLevels2");
-		if (values < levelNo2 + 1)
+		int unlocked = PlayerPrefs.GetInt("UnlockLevels2");
+		if (unlocked < levelNo2 + 1)
 		{
 			PlayerPrefs.SetInt("UnlockLevels2", levelNo2 + 1);
 		}
