@@ -9,7 +9,7 @@ using UnityEngine.Advertisements;
 public class RayCast : MonoBehaviour
 {
     public Image crossair;
-    Ray rays;
+    Ray ray;
     /// <summary>
     /// Kept between frames so that HandClick, called from the hand button, can read the latest
     /// raycast result.
@@ -51,9 +51,9 @@ public class RayCast : MonoBehaviour
     {
         // The ray follows this object's own forward direction, so aiming follows whatever this
         // script is attached to.
-        rays = new Ray(gameObject.transform.position, transform.forward);
+        ray = new Ray(gameObject.transform.position, transform.forward);
 
-        if (Physics.Raycast(rays, out hit, range))
+        if (Physics.Raycast(ray, out hit, range))
         {
 
             // Tag comparisons are exact and case-sensitive. Any tag without a branch leaves the
